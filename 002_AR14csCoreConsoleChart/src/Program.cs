@@ -33,6 +33,7 @@ namespace AR14_cs_CoreConsoleChart
             {
                 Name = "MyChart",
                 DataSetName = "Example Data Set",
+                PlotArea = plotArea,
                 Width = "12cm",
                 Height = "8cm",
 
@@ -131,7 +132,7 @@ namespace AR14_cs_CoreConsoleChart
             var chartSeries = new ChartSeries();
             DataPoint point = new DataPoint();
 
-            chartSeries.ValueAxisName = "Y1";
+            chartSeries.ValueAxisName = "Y2";
             chartSeries.PlotType = ChartSeriesPlotType.Line;
 
             // Value configuration
