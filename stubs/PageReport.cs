@@ -32,7 +32,8 @@ namespace GrapeCity.ActiveReports
         }
 
         /// <summary>
-        /// Raised during rendering for each OBJECT data source; the handler sets the rows.
+        /// Raised during rendering for each chart whose data source uses the OBJECT provider; the
+        /// handler sets the rows.
         /// </summary>
         public event EventHandler<LocateDataSourceEventArgs> LocateDataSource;
 
