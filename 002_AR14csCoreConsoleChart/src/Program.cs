@@ -234,7 +234,7 @@ namespace AR14_cs_CoreConsoleChart
             // Renders and exports the file
             report.Document.Render(pdfExtension, outputProvider, settings);
 
-            Console.WriteLine(AppDomain.CurrentDomain.BaseDirectory + "\\test.pdf");
+            Console.WriteLine(Path.Combine(new DirectoryInfo("D:\\work\\local\\dotnetcore\\SmartReborn\\data").FullName, "test.pdf"));
         }
 
         // Called to locate the data source, initializes the data model, used as data source for the pdf file
