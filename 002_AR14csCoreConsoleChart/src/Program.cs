@@ -217,7 +217,8 @@ namespace AR14_cs_CoreConsoleChart
             var pdfExtension = new PdfRenderingExtension();
 
             // Sets the PDF export location, name, and sets the file to be overwritable
-            var outputProvider = new GrapeCity.ActiveReports.Rendering.IO.FileStreamProvider(new DirectoryInfo("D:\\work\\local\\dotnetcore\\SmartReborn\\data"), "test");
+            var outputFolder = new DirectoryInfo("D:\\work\\local\\dotnetcore\\SmartReborn\\data");
+            var outputProvider = new GrapeCity.ActiveReports.Rendering.IO.FileStreamProvider(outputFolder, "test");
             // An existing file with the same name is replaced, so running the tool again does not
             // stop on the earlier output.
             outputProvider.OverwriteOutputFile = true;
@@ -234,7 +235,7 @@ namespace AR14_cs_CoreConsoleChart
             // Renders and exports the file
             report.Document.Render(pdfExtension, outputProvider, settings);
 
-            Console.WriteLine(Path.Combine(new DirectoryInfo("D:\\work\\local\\dotnetcore\\SmartReborn\\data").FullName, "test.pdf"));
+            Console.WriteLine(Path.Combine(outputFolder.FullName, "test.pdf"));
         }
 
         // Called to locate the data source, initializes the data model, used as data source for the pdf file
