@@ -16,7 +16,7 @@ namespace AR14_CoreConsole_BarChart
         static void Main(string[] args)
 
         {
-            //,Initialize PageReport
+            //Initialize PageReport
             var report = new PageReport();
 
             //Add DataSource and DataSet
