@@ -80,7 +80,7 @@ namespace AR14_CoreConsole_BarChart
             //Check exist in axes
             Action<PageReportModel.ValueCategoryAxis> ChartValueAxesToBeCheck = (PageReportModel.ValueCategoryAxis axis) =>
             {
-                Console.WriteLine("Axis Title is:" + (string)axis.Axis.Title.Caption);
+                Console.WriteLine("Axis Title is:" + axis.Axis.Title.Caption);
                 Console.WriteLine("Axis Name is:" + axis.Axis.Name);
             };
             chart1.ChartValueAxes.ForEach(ChartValueAxesToBeCheck);
