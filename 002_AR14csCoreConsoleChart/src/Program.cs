@@ -179,10 +179,10 @@ namespace AR14_cs_CoreConsoleChart
                     Grouping =
                     {
                         Name = "CategoryGroup1",
-                        Label = ExpressionInfo.Parse("=Fields!Name.Value", default(ExpressionResultType)),
-                        GroupExpressions = { ExpressionInfo.Parse("=Fields!Name.Value", default(ExpressionResultType)) }
+                        Label = ExpressionInfo.Parse("=Fields!Name.Value"),
+                        GroupExpressions = { ExpressionInfo.Parse("=Fields!Name.Value") }
                     },
-                    Label = ExpressionInfo.Parse("=Fields!Name.Value", default(ExpressionResultType))
+                    Label = ExpressionInfo.Parse("=Fields!Name.Value")
                 }
             };
 
