@@ -55,7 +55,7 @@ namespace GrapeCity.Enterprise.Data.DataEngine.Expressions
             if (match.Success)
             {
                 var field = fields.First(f => f.Name == match.Groups[1].Value);
-                return field.Value != null ? field.Value.Evaluate(row, fields) : row.GetType().GetProperty(field.DataField).GetValue(row);
+                return row.GetType().GetProperty(field.DataField).GetValue(row);
             }
             match = ToInt32.Match(body);
             if (match.Success)

@@ -49,17 +49,14 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
     public class Field
     {
-        /// <param name="value">An expression that computes the field instead of reading DataField.</param>
-        public Field(string name, string dataField, ExpressionInfo value = null)
+        public Field(string name, string dataField)
         {
             Name = name;
             DataField = dataField;
-            Value = value;
         }
 
         public string Name { get; }
         public string DataField { get; }
-        public ExpressionInfo Value { get; }
     }
 
     /// <summary>A size in points, read from text such as "8in", "12cm" or "1pt".</summary>

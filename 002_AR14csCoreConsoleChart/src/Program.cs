@@ -112,14 +112,14 @@ namespace AR14_cs_CoreConsoleChart
 
             // The data field name must match the Series1 property of LineDataModel, since the
             // values are read from the objects passed in the event handler.
-            var field = new Field("Series1", "Series1", null);
+            var field = new Field("Series1", "Series1");
 
             // Adding the field to the data set
             dataSet.Fields.Add(field);
 
             // This maps to the Name property of LineDataModel; it is the field the category
             // grouping uses for its labels and grouping.
-            var labelField = new Field("Name", "Name", null);
+            var labelField = new Field("Name", "Name");
 
             // Adding the field to the data set
             dataSet.Fields.Add(labelField);
